@@ -429,6 +429,7 @@ namespace VellaRo.Dependency
 
                 var manager = new FreeSqlManager();
                 IFreeSqlGetter getter = new FreeSqlGetter(manager);
+                CoreFreeSqlResolver.Init(manager, getter);
 
                 // The same manager and getter instances are registered both as proxy descriptors
                 // and as container singletons, so both paths resolve to one shared manager.

@@ -1,0 +1,9 @@
+namespace VellaRo.FreeSql.EntityMapping
+{
+    /// <summary>
+    /// SqlServer 实体映射
+    /// </summary>
+    public interface ISqlServerEntityMap : IEntityMap
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace VellaRo.FreeSql
+{
+    /// <summary>
+    /// FreeSql 上下文
+    /// </summary>
+    public interface IFreeSqlContext
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace VellaRo.FreeSql
+{
+    /// <summary>
+    /// SqlServer 上下文
+    /// </summary>
+    public interface ISqlServerDbContext
+    {
+    }
+}

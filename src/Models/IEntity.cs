@@ -1,0 +1,9 @@
+namespace VellaRo.Models
+{
+    /// <summary>
+    /// 实体
+    /// </summary>
+    public interface IEntity
+    {
+    }
+}
