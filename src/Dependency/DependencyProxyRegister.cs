@@ -37,11 +37,5 @@ namespace VellaRo.Dependency
         /// </summary>
         public void AddScoped<TService, TImplementation>() where TService : class where TImplementation : class, TService =>
             _services.AddScoped<TService, TImplementation>();
-
-        /// <summary>
-        /// 注册单例服务
-        /// </summary>
-        public void AddSingleton<TService, TImplementation>() where TService : class where TImplementation : class, TService =>
-            _services.AddSingleton<TService, TImplementation>();
     }
 }

@@ -442,9 +442,7 @@ namespace VellaRo.Dependency
                     bag.Register(gtrDescriptor);
 
                     bag.AddSingletonService(manager);
-                    // This registers the getter by type, so the container may build a new
-                    // FreeSqlGetter rather than reuse the instance above.
-                    bag.AddSingleton<IFreeSqlGetter, FreeSqlGetter>();
+                    bag.AddSingletonService(getter);
                 });
 
                 return manager;

@@ -1,8 +1,10 @@
 using System;
+using System.Linq;
 using VellaRo.Data.Common.UnitOfWork;
 using VellaRo.Data.Core.Registrars;
 using VellaRo.Data.Core.UnitOfWork;
 using VellaRo.Dependency;
+using VellaRo.FreeSql.Core;
 using VellaRo.FreeSql.Core.Configs;
 using VellaRo.FreeSql.Core.Helpers;
 using VellaRo.FreeSql.Core.UnitOfWork;
@@ -19,8 +21,11 @@ namespace VellaRo.FreeSql.SqlServer.Tests
         [Fact]
         public void UseFreeSqlWithSqlServer_RegistersClientOptionsUnitOfWorkAndStrategy()
         {
+            CoreFreeSqlResolver.Init(null, null); // as at process start: this registration makes the manager and getter
             var connection = NewConnection();
             using var provider = Register(c => c.UseFreeSqlWithSqlServer("orders", connection));
+            Assert.Same(CoreFreeSqlResolver.Manager, provider.GetRequiredService<FreeSqlManager>());
+            Assert.Single(provider.GetServices<IFreeSqlGetter>().Distinct());
 
             var client = provider.GetRequiredService<IFreeSql>();
             Assert.Equal((connection, DataType.SqlServer), (client.Ado.ConnectionString, client.Ado.DataType));
