@@ -433,13 +433,13 @@ namespace VellaRo.Dependency
 
                 // The same manager and getter instances are registered both as proxy descriptors
                 // and as container singletons, so both paths resolve to one shared manager.
-                DependencyProxyDescriptor mgrDescriptor = DependencyProxyDescriptor.CreateForService<FreeSqlManager>(manager, DependencyLifetimeType.Singleton);
-                DependencyProxyDescriptor gtrDescriptor = DependencyProxyDescriptor.CreateForService<IFreeSqlGetter>(getter, DependencyLifetimeType.Singleton);
+                var managerDescriptor = DependencyProxyDescriptor.CreateForService<FreeSqlManager>(manager, DependencyLifetimeType.Singleton);
+                var getterDescriptor = DependencyProxyDescriptor.CreateForService<IFreeSqlGetter>(getter, DependencyLifetimeType.Singleton);
 
                 config.Configure(bag =>
                 {
-                    bag.Register(mgrDescriptor);
-                    bag.Register(gtrDescriptor);
+                    bag.Register(managerDescriptor);
+                    bag.Register(getterDescriptor);
 
                     bag.AddSingletonService(manager);
                     bag.AddSingletonService(getter);
