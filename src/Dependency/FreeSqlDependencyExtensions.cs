@@ -293,7 +293,7 @@ namespace VellaRo.Dependency
                 opt.Name = typeof(TContext).FullName;
             }
 
-            return CoreRegistrar.AsStrictly<TContext>(config, opt , freeSqlBuilderFunc);
+            return CoreRegistrar.AsStrictly<TContext>(config, opt, freeSqlBuilderFunc);
         }
 
         #endregion
@@ -329,7 +329,7 @@ namespace VellaRo.Dependency
                     ? manager.Get(options.ConnectionString, options.DataType)
                     : manager.RegisterAndReturn(options.ConnectionString, options.DataType, freeSqlBuilderFunc);
 
-                //regiser freesql
+                //register freesql
                 config.Configure(bag =>
                 {
                     // Each call adds another singleton of the same service type, so with several
